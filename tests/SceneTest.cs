@@ -1,0 +1,25 @@
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty scene, as after a fresh start of the game.
+/// </summary>
+public abstract class SceneTest {
+	protected SceneTest () {
+		Host.Reset();
+		HealthScript.prisonerDeathCount = 0;
+		LogoAnim.OnAnimDone = false;
+		MainMenu.backFromGame = false;
+		Currency.GetCoinAmount();
+	}
+
+	protected static GameObject Make (string name, Transform parent = null, string tag = "Untagged", bool active = true) {
+		return FightScene.Make(name, parent, tag, active);
+	}
+
+	protected static void SetCoins (int coins) {
+		PlayerPrefs.SetInt("Coins", coins);
+		Currency.GetCoinAmount();
+	}
+}
