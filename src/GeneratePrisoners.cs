@@ -71,9 +71,6 @@ public class GeneratePrisoners : MonoBehaviour
     private void Awake()
     {
         Time.timeScale = 1f;
-        // The level is set to Easy on every load, so the Easy checks below always take their Easy
-        // branch.
-        currentGameLevel = GameLevel.Easy;
         if (currentGameLevel == GameLevel.Easy)
         {
             GameObject.Find("UIManager").GetComponent<UIManager>().weaponBtn.SetActive(true);
@@ -87,8 +84,7 @@ public class GeneratePrisoners : MonoBehaviour
 
        print("CURRENT MODE"+currentGameLevel+ "CURRENT LEVEL NUM: "+levelNumber);
 
-        // Must follow the level assignment above, since the weapon setup switches on
-        // currentGameLevel.
+        // The weapon setup switches on currentGameLevel, the difficulty chosen in the menu.
         CheckCurrentWeapons();
     }
         
