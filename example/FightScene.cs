@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The engine's part for a fight level: the objects that the scripts find by name and tag, built
-/// under Host.Load as the level's scene would hold them. The prefabs are inactive templates.
+/// under Host.Load as the level's scene would hold them. The enemies' prefabs are inactive templates.
 /// </summary>
 public class FightScene {
 	public GameObject Player, PrisonerPrefab, PolicePrefab, Gangster, LevelEndCollider, Arrow;
@@ -67,7 +67,7 @@ public class FightScene {
 		health.Bar = Bar(Player.transform);
 		health.PlayerSlider = PlayerSlider;
 		Player.AddComponent<IsHittingScript>();
-		Player.AddComponent<Radar>().radarPrefab = Make("RadarBlip", null, "Untagged", false);
+		Player.AddComponent<Radar>().radarPrefab = Make("RadarBlip");
 		Player.AddComponent<CapsuleCollider>();
 		Make("EndCam", Player.transform, "Untagged", false).AddComponent<Camera>();
 
@@ -105,8 +105,8 @@ public class FightScene {
 
 		AssignPArticleList effects = Make("ParticleList").AddComponent<AssignPArticleList>();
 		effects.particlesList = new GameObject[9];
-		for (int i = 0; i < 9; i++) effects.particlesList[i] = Make("Particle" + i, null, "Untagged", false);
-		effects.bloodParticle = Make("Blood", null, "Untagged", false);
+		for (int i = 0; i < 9; i++) effects.particlesList[i] = Make("Particle" + i);
+		effects.bloodParticle = Make("Blood");
 		effects.soundList = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
 		effects.HitSound = effects.gameObject.AddComponent<AudioSource>();
 

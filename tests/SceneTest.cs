@@ -11,6 +11,7 @@ public abstract class SceneTest {
 		HealthScript.prisonerDeathCount = 0;
 		LogoAnim.OnAnimDone = false;
 		MainMenu.backFromGame = false;
+		GeneratePrisoners.currentGameLevel = GeneratePrisoners.GameLevel.Easy;
 		Currency.GetCoinAmount();
 	}
 
