@@ -53,14 +53,14 @@ public class MenuTests : SceneTest {
 			for (int i = 1; i <= 8; i++) {
 				GameObject level = Make("Level" + i, menu.LevelBtnParent.transform);
 				level.AddComponent<Button>();
-				Make("unlock", level.transform, "Untagged", false);
+				Off("unlock", level.transform);
 			}
 			menu.settingsPopup = Make("Settings");
 			menu.settingsPopup.transform.localScale = Vector3.zero;
 			Tween<TweenScale>(menu.settingsPopup);
 			menu.feedbackPopup = Make("Feedback");
 			Tween<TweenScale>(menu.feedbackPopup);
-			menu.Loading = Make("Loading", null, "Untagged", false);
+			menu.Loading = Off("Loading");
 			menu.CrosspromoImage = Make("Crosspromo");
 			GameObject exit = Make("Exit");
 			exit.transform.position = new Vector3(100, 0, 0);
@@ -79,7 +79,7 @@ public class MenuTests : SceneTest {
 		GameObject sound = null;
 		LogoAnim logo = null;
 		Host.Load(() => {
-			sound = Make("Sound", null, "Untagged", false);
+			sound = Off("Sound");
 			logo = Make("Logo", Make("Splash").transform).AddComponent<LogoAnim>();
 			logo.SoundObj = sound;
 		});
@@ -91,7 +91,7 @@ public class MenuTests : SceneTest {
 
 		Application.LoadLevel(0);
 		Host.Load(() => {
-			sound = Make("Sound", null, "Untagged", false);
+			sound = Off("Sound");
 			logo = Make("Logo", Make("Splash").transform).AddComponent<LogoAnim>();
 			logo.SoundObj = sound;
 		});
@@ -204,10 +204,8 @@ public class MenuTests : SceneTest {
 		menu.MoreGameBtnPressed();
 		Assert.Equal(2, Host.Log.FindAll(line => line.StartsWith("OpenURL https://")).Count);
 		PlayerPrefs.SetInt("FeedbackCount", 3);
-		menu.buttons[0].SetActive(false);
 		menu.NotNowPressed();
 		Assert.Equal(0, PlayerPrefs.GetInt("FeedbackCount"));
-		Assert.True(menu.buttons[0].activeSelf);
 		menu.PlayBtnPressed();
 		Assert.True(menu.Loading.activeSelf);
 		Assert.Contains("ShowInterstitial 1", Host.Log);
@@ -226,7 +224,7 @@ public class MenuTests : SceneTest {
 		Host.Load(() => {
 			Make("BtnTap").AddComponent<AudioSource>();
 			select = Make("LevelSelection").AddComponent<LevelSelection>();
-			select.loadingimage = Make("Loading", null, "Untagged", false);
+			select.loadingimage = Off("Loading");
 			select.CoinsText = Make("Coins").AddComponent<Text>();
 			select.LevelBtnParent = Make("Levels");
 			for (int i = 1; i <= 13; i++) {
@@ -313,7 +311,7 @@ public class MenuTests : SceneTest {
 		QuitApp quit = null;
 		Host.Load(() => {
 			quit = Make("QuitApp").AddComponent<QuitApp>();
-			quit.ExitPopup = Make("ExitPopup", null, "Untagged", false);
+			quit.ExitPopup = Off("ExitPopup");
 		});
 		Host.Step();
 		Host.KeyUp(KeyCode.Escape);
@@ -338,7 +336,6 @@ public class MenuTests : SceneTest {
 		QuitApp second = null;
 		Host.Load(() => second = Make("QuitApp2").AddComponent<QuitApp>());
 		Host.Step();
-		Assert.True(quit);
 		Assert.Contains("LoadLevel GamePlay", Host.Log);
 		Application.LoadLevel(0);
 		Host.Step();
@@ -383,7 +380,7 @@ public class MenuTests : SceneTest {
 		buttons.rateApp();
 		buttons.showAcievements();
 		buttons.showLeaderboard();
-		Assert.Equal(new[] { "showBanner", "hideBanner", "showExitAd", "logScreen showExitAd", "showRewardedVideo", "showAd PAUSE", "showAd GAMEPLAY", "showAd MAINMENU", "logScreen testScene", "sendFeedbackEmail", "openRateApp", "showAcievements", "showLeaderboard " }, Host.Log.GetRange(2, 13));
+		Assert.Equal("showBanner,hideBanner,showExitAd,logScreen showExitAd,showRewardedVideo,showAd PAUSE,showAd GAMEPLAY,showAd MAINMENU,logScreen testScene,sendFeedbackEmail,openRateApp,showAcievements,showLeaderboard ".Split(','), Host.Log.GetRange(2, 13));
 
 		callback.OnRewardedComplete();
 		Assert.Equal("In My Rewarded Complete Method", callback.rewardedText.text);

@@ -2,9 +2,7 @@ using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>
-/// Each test starts from an empty scene, as after a fresh start of the game.
-/// </summary>
+// Each test starts from an empty scene, as after a fresh start of the game.
 public abstract class SceneTest {
 	protected SceneTest () {
 		Host.Reset();
@@ -17,6 +15,10 @@ public abstract class SceneTest {
 
 	protected static GameObject Make (string name, Transform parent = null, string tag = "Untagged", bool active = true) {
 		return FightScene.Make(name, parent, tag, active);
+	}
+
+	protected static GameObject Off (string name, Transform parent = null) {
+		return FightScene.Make(name, parent, "Untagged", false);
 	}
 
 	protected static void SetCoins (int coins) {

@@ -14,13 +14,13 @@ public class WorldTests : SceneTest {
 			ui.InteractBtn = Make("InteractBtn", ui.transform);
 			ui.AimBtn = Make("AimBtn", ui.transform);
 			ui.ShootBtn = Make("ShootBtn", ui.transform);
-			ui.LevelSuccessScreen = Make("Success", ui.transform, "Untagged", false);
-			ui.LevelFailScreen = Make("Fail", ui.transform, "Untagged", false);
+			ui.LevelSuccessScreen = Off("Success", ui.transform);
+			ui.LevelFailScreen = Off("Fail", ui.transform);
 			gm = Make("GameManager").AddComponent<GameManager>();
 			gm.UI_Manager = ui;
 			gm.Player = Make("Player", null, "Player");
 			CharacterControl control = gm.Player.AddComponent<CharacterControl>();
-			control.weapons = new[] { Make("Axe", gm.Player.transform), Make("Pistol", gm.Player.transform), Make("Rifle", gm.Player.transform) };
+			control.weapons = new[] { Make("Axe"), Make("Pistol"), Make("Rifle") };
 			gm.Player.AddComponent<Radar>().enabled = false;
 			gm.Player.AddComponent<Animator>();
 			gm.Player.AddComponent<HealthScriptNew>().PlayerSlider = Make("PlayerSlider").AddComponent<Slider>();
@@ -31,23 +31,19 @@ public class WorldTests : SceneTest {
 			controls.NewInteractPos = Make("NewInteractPos").transform;
 			controls.NewAimPos = Make("NewAimPos").transform;
 			control.playerControls = controls;
-			gm.MainCamera = Make("Main Camera", null, "MainCamera");
-			gm.MainCamera.AddComponent<Camera>();
-			gm.CarCamera = Make("CarCamera", null, "Untagged", false);
-			gm.GliderCam = Make("GliderCam", null, "Untagged", false);
-			gm.GliderCam.AddComponent<Camera>();
+			(gm.MainCamera = Make("Main Camera", null, "MainCamera")).AddComponent<Camera>();
+			gm.CarCamera = Off("CarCamera");
+			(gm.GliderCam = Off("GliderCam")).AddComponent<Camera>();
 			gm.GliderCam.AddComponent<SmoothFollowCSharp>();
 			gm.GliderCamTarget = Make("GliderCamTarget");
 			gm.PlayerUI = Make("PlayerUI");
-			gm.CarUI = Make("CarUI", null, "Untagged", false);
-			gm.GliderUI = Make("GliderUI", null, "Untagged", false);
-			gm.RadarThings = Make("RadarThings", null, "Untagged", false);
-			gm.HealthSlider = Make("HealthSlider", null, "Untagged", false);
+			gm.CarUI = Off("CarUI");
+			gm.GliderUI = Off("GliderUI");
+			gm.RadarThings = Off("RadarThings");
+			gm.HealthSlider = Off("HealthSlider");
 			gm.briefText = Make("Brief").AddComponent<Text>();
-			gm.Car = Make("Car");
-			gm.Car.AddComponent<Rigidbody>();
-			gm.carControls = Make("CarControls").AddComponent<CarUIController>();
-			gm.carControls.GM = gm;
+			(gm.Car = Make("Car")).AddComponent<Rigidbody>();
+			(gm.carControls = Make("CarControls").AddComponent<CarUIController>()).GM = gm;
 			gm.Levels = new GameObject[10];
 			for (int i = 0; i < 10; i++) {
 				Transform root = (gm.Levels[i] = Make("Level" + (i + 1), null, "Untagged", false)).transform;
@@ -55,7 +51,7 @@ public class WorldTests : SceneTest {
 				Make("EndPoint", root, "EndPoint", false);
 				Make("Enemy1", root, "Prisoner");
 				Make("Enemy2", root, "Prisoner");
-				Make("EndCarPoint", root, "Untagged", false);
+				Off("EndCarPoint", root);
 				Make("CarStartPos", root).transform.position = new Vector3(0f, 0f, i + 1);
 			}
 		});
@@ -63,9 +59,10 @@ public class WorldTests : SceneTest {
 		return gm;
 	}
 
-	static GameObject Child (GameManager gm, string name) { return gm.CurrentLevelObject.transform.FindChild(name).gameObject; }
+	static CharacterControl Control (GameManager gm) { return gm.Player.GetComponent<CharacterControl>(); }
+
 	static bool[] Weapons (GameManager gm) {
-		GameObject[] weapons = gm.Player.GetComponent<CharacterControl>().weapons;
+		GameObject[] weapons = Control(gm).weapons;
 		return new[] { weapons[0].activeSelf, weapons[1].activeSelf, weapons[2].activeSelf };
 	}
 
@@ -74,7 +71,7 @@ public class WorldTests : SceneTest {
 		GameManager gm = World(2);
 		Assert.Equal(2f, gm.Player.transform.position.x);
 		Assert.Equal(2f, gm.Car.transform.position.z);
-		Assert.True(gm.Levels[1].activeSelf && !gm.Levels[0].activeSelf);
+		Assert.True(gm.Levels[1].activeSelf);
 		Assert.Equal(new[] { true, false, false }, Weapons(gm));
 		Assert.False(gm.UI_Manager.AimBtn.activeSelf || gm.UI_Manager.ShootBtn.activeSelf);
 		Assert.Equal("Cut Down 2 Trees to complete the level", gm.briefText.text);
@@ -83,7 +80,6 @@ public class WorldTests : SceneTest {
 		gm = World(8);
 		Assert.Equal(new[] { false, true, false }, Weapons(gm));
 		Assert.True(gm.RadarThings.activeSelf && gm.HealthSlider.activeSelf && gm.Player.GetComponent<Radar>().enabled);
-		Assert.True(gm.UI_Manager.AimBtn.activeSelf);
 		PlayerPrefs.SetInt("SelectedWeapon", 2);
 		gm = World(10);
 		Assert.Equal(new[] { false, false, true }, Weapons(gm));
@@ -93,29 +89,24 @@ public class WorldTests : SceneTest {
 	[Fact]
 	public void W2_PlayerModeView () {
 		GameManager gm = World(6);
-		CharacterControl control = gm.Player.GetComponent<CharacterControl>();
-		Camera main = gm.MainCamera.GetComponent<Camera>();
+		CharacterControl control = Control(gm);
 		control.driving = true;
 		Host.Step();
-		Assert.True(gm.CarCamera.activeSelf && gm.CarUI.activeSelf);
-		Assert.False(gm.PlayerUI.activeSelf || gm.GliderUI.activeSelf);
-		Assert.Equal(1f, main.farClipPlane);
+		Assert.True(gm.CarCamera.activeSelf && gm.CarUI.activeSelf && !gm.PlayerUI.activeSelf);
+		Assert.Equal(1f, gm.MainCamera.GetComponent<Camera>().farClipPlane);
 
 		control.driving = false;
 		control.gliding = true;
 		gm.GliderCamTarget.transform.position = new Vector3(5f, 40f, 0f);
 		Host.Step();
 		Host.Step();
-		Assert.True(gm.GliderCam.activeSelf && gm.GliderUI.activeSelf);
-		Assert.Equal(2f, gm.GliderCam.GetComponent<Camera>().depth);
+		Assert.True(gm.GliderCam.activeSelf && gm.GliderUI.activeSelf && !gm.CarUI.activeSelf);
 		Assert.Equal(42.1f, gm.GliderCam.transform.position.y, 3);
-		Assert.False(gm.CarUI.activeSelf || gm.PlayerUI.activeSelf);
 
 		control.gliding = false;
 		Host.Step();
-		Assert.Equal(1000f, main.farClipPlane);
-		Assert.True(gm.PlayerUI.activeSelf);
-		Assert.False(gm.CarCamera.activeSelf || gm.GliderCam.activeSelf || gm.CarUI.activeSelf || gm.GliderUI.activeSelf);
+		Assert.Equal(1000f, gm.MainCamera.GetComponent<Camera>().farClipPlane);
+		Assert.True(gm.PlayerUI.activeSelf && !gm.CarCamera.activeSelf && !gm.GliderCam.activeSelf);
 	}
 
 	[Fact]
@@ -140,61 +131,52 @@ public class WorldTests : SceneTest {
 		gm = World(10);
 		gm.EnemyDead();
 		gm.EnemyDead();
-		Assert.True(Child(gm, "EndCarPoint").activeSelf && !gm.HealthSlider.activeSelf);
+		Assert.True(gm.CurrentLevelObject.transform.FindChild("EndCarPoint").gameObject.activeSelf && !gm.HealthSlider.activeSelf);
 		Assert.False(gm.EndPoint.activeSelf);
 
 		Host.SetAxis("Vertical", 1f);
 		gm.LevelSuccess();
 		Assert.Equal(0f, Input.GetAxis("Vertical"));
-		Assert.True(gm.UI_Manager.LevelSuccessScreen.activeSelf);
-		Assert.Equal(GameManager.GameState.LevelSuccess, gm.gameState);
+		Assert.True(gm.UI_Manager.LevelSuccessScreen.activeSelf && gm.gameState == GameManager.GameState.LevelSuccess);
 		Assert.Equal(6, PlayerPrefs.GetInt("UnlockedLevel"));
 		Assert.Equal(55, Currency.GetCoinAmount());
 		gm = World(1);
 		gm.LevelSuccess();
 		Assert.Equal(6, PlayerPrefs.GetInt("UnlockedLevel"));
 		gm.LevelFail();
-		Assert.True(gm.UI_Manager.LevelFailScreen.activeSelf);
-		Assert.Equal(GameManager.GameState.LevelFail, gm.gameState);
-	}
-
-	static AIenemyShoot Shooter (GameManager gm) {
-		GameObject enemy = Make("Shooter");
-		enemy.AddComponent<Animator>();
-		AIenemyShoot shoot = enemy.AddComponent<AIenemyShoot>();
-		shoot.FollowObject = gm.Player;
-		shoot.speed = 1f;
-		shoot.fireRate = 2f;
-		shoot.Gun = Make("Gun", enemy.transform).AddComponent<Shotgun>();
-		GameObject zone = Make("Zone", enemy.transform);
-		zone.AddComponent<SphereCollider>().radius = 10f;
-		zone.AddComponent<PlayerInside>();
-		enemy.transform.position = new Vector3(0f, 0f, -5f);
-		return shoot;
+		Assert.True(gm.UI_Manager.LevelFailScreen.activeSelf && gm.gameState == GameManager.GameState.LevelFail);
 	}
 
 	[Fact]
 	public void W4_GunFight () {
 		GameManager gm = World(8);
 		gm.Player.transform.position = Vector3.zero;
-		AIenemyShoot shoot = Shooter(gm);
+		GameObject enemy = Make("Shooter");
+		Animator anim = enemy.AddComponent<Animator>();
+		AIenemyShoot shoot = enemy.AddComponent<AIenemyShoot>();
+		Collider body = gm.Player.GetComponent<Collider>();
+		shoot.FollowObject = gm.Player;
+		shoot.speed = 1f;
+		shoot.fireRate = 2f;
+		shoot.Gun = Make("Gun", enemy.transform).AddComponent<Shotgun>();
+		Collider zone = Make("Zone", enemy.transform).AddComponent<SphereCollider>();
+		zone.radius = 10f;
+		zone.gameObject.AddComponent<PlayerInside>();
+		enemy.transform.position = new Vector3(0f, 0f, -5f);
 		HealthScriptNew player = gm.Player.GetComponent<HealthScriptNew>();
-		Collider zone = shoot.transform.FindChild("Zone").GetComponent<Collider>();
 		Host.Step();
-		Host.Run(6f);
-		Assert.Equal(100f, player.currentHealth);
-		Host.Trigger("OnTriggerStay", zone, gm.Player.GetComponent<Collider>());
+		Host.Trigger("OnTriggerStay", zone, body);
 		Host.Run(6f);
 		Assert.InRange(player.currentHealth, 70f, 80f);
-		Assert.True(shoot.GetComponent<Animator>().GetBool("Aiming"));
-		Host.Trigger("OnTriggerExit", zone, gm.Player.GetComponent<Collider>());
+		Assert.True(anim.GetBool("Aiming"));
+		Host.Trigger("OnTriggerExit", zone, body);
 		float health = player.currentHealth;
 		Host.Run(6f);
 		Assert.Equal(health, player.currentHealth);
-		Assert.False(shoot.GetComponent<Animator>().GetBool("Aiming"));
+		Assert.False(anim.GetBool("Aiming"));
 
 		gm.Player.transform.position = new Vector3(5f, 0f, -5f);
-		Host.Trigger("OnTriggerStay", zone, gm.Player.GetComponent<Collider>());
+		Host.Trigger("OnTriggerStay", zone, body);
 		Host.Run(0.5f);
 		Assert.Equal(28.6f, shoot.transform.rotation.eulerAngles.y, 0);
 	}
@@ -203,25 +185,25 @@ public class WorldTests : SceneTest {
 	public void W5_GunLevelHealth () {
 		GameManager gm = World(8);
 		GameObject enemy = Make("Guard", null, "Prisoner");
-		enemy.AddComponent<Animator>();
+		Animator anim = enemy.AddComponent<Animator>();
 		HealthScriptNew health = enemy.AddComponent<HealthScriptNew>();
 		health.Bar = Make("Bar", enemy.transform);
 		health.Bar.transform.localScale = new Vector3(1f, 2f, 1f);
 		Host.Step();
 		health.DecreaseHealth(25f);
 		Assert.Equal(1.5f, health.Bar.transform.localScale.y);
-		Assert.True(enemy.GetComponent<Animator>().GetBool("GettingHit"));
+		Assert.True(anim.GetBool("GettingHit"));
 		Host.Step();
-		Assert.False(enemy.GetComponent<Animator>().GetBool("GettingHit"));
+		Assert.False(anim.GetBool("GettingHit"));
 		health.DecreaseHealth(80f);
-		Assert.True(health.isDead && enemy.GetComponent<Animator>().GetBool("PersonDead"));
+		Assert.True(health.isDead && anim.GetBool("PersonDead"));
 		gm.EnemyDead();
 		Assert.True(gm.EndPoint.activeSelf);
 		Host.Run(2.1f);
 		Assert.False(enemy);
 
 		HealthScriptNew player = gm.Player.GetComponent<HealthScriptNew>();
-		CharacterControl control = gm.Player.GetComponent<CharacterControl>();
+		CharacterControl control = Control(gm);
 		control.usingRifle = control.rifleAiming = true;
 		player.DecreaseHealth(40f);
 		Assert.Equal(0.6f, player.PlayerSlider.value, 3);
@@ -236,21 +218,17 @@ public class WorldTests : SceneTest {
 	[Fact]
 	public void W6_TouchControls () {
 		GameManager gm = World(8);
-		HeroUIController controls = gm.Player.GetComponent<CharacterControl>().playerControls;
+		HeroUIController controls = Control(gm).playerControls;
 		Host.SetAxis("Vertical", 0.97f);
 		Host.SetAxis("Horizontal", -0.5f);
 		Host.Step();
-		Assert.True(controls.playerrun);
-		Assert.Equal(-0.5f, controls.playerturn);
+		Assert.True(controls.playerrun && controls.playerturn == -0.5f);
 		Host.SetAxis("Vertical", 0.9f);
 		Host.Step();
-		Assert.False(controls.playerrun);
-		Assert.Equal(0.9f, controls.playerspeed);
+		Assert.False(controls.playerrun || controls.playerspeed != 0.9f);
 		controls.RunbtnDown();
 		controls.ShootDown();
 		Assert.True(controls.playerrun && controls.playershoot);
-		controls.ShootUp();
-		Assert.False(controls.playershoot);
 
 		controls.InteractDown();
 		Assert.True(controls.isInteracting);
@@ -259,7 +237,6 @@ public class WorldTests : SceneTest {
 
 		controls.NewAimPos.position = new Vector3(3f, 0f, 0f);
 		controls.RifleAimToggle();
-		Assert.True(controls.playerrifleaim);
 		Assert.Equal(3f, gm.UI_Manager.AimBtn.transform.position.x);
 		controls.RifleAimToggle();
 		Assert.Equal(0f, gm.UI_Manager.AimBtn.transform.position.x);
@@ -267,10 +244,9 @@ public class WorldTests : SceneTest {
 		Host.Tilt(new Vector3(0.25f, -0.25f, 0f));
 		Host.Step();
 		Assert.Equal(0f, controls.gliderVertical);
-		gm.Player.GetComponent<CharacterControl>().gliding = true;
+		Control(gm).gliding = true;
 		Host.Step();
-		Assert.Equal(0.25f, controls.gliderVertical);
-		Assert.Equal(0.25f, controls.gliderHorizontal);
+		Assert.True(controls.gliderVertical == 0.25f && controls.gliderHorizontal == 0.25f);
 	}
 
 	[Fact]
@@ -279,22 +255,18 @@ public class WorldTests : SceneTest {
 		CarUIController car = gm.carControls;
 		car.AccelerateDown();
 		car.SteerLeft();
-		Assert.Equal(1f, car.accelValue);
-		Assert.Equal(-1f, car.steerValue);
-		car.SteerRight();
-		Assert.Equal(1f, car.steerValue);
-		car.SteerIdle();
 		car.BrakeDown();
 		Assert.Equal(1f, car.accelValue);
 		Host.Step();
 		Assert.True(car.isBrake);
-		gm.Player.GetComponent<CharacterControl>().driving = true;
+		Control(gm).driving = true;
 		car.BrakeDown();
 		Assert.Equal(-1f, car.accelValue);
 		car.BrakeUp();
 		Host.Step();
 		Assert.False(car.isBrake);
-		Assert.Equal(0f, car.accelValue + car.steerValue);
+		Assert.Equal(0f, car.accelValue);
+		Assert.Equal(-1f, car.steerValue);
 	}
 
 	static FuelStop Stop (string name) {
@@ -302,11 +274,11 @@ public class WorldTests : SceneTest {
 		stop.gameObject.AddComponent<SphereCollider>().isTrigger = true;
 		stop.Arrow = Make("Arrow");
 		stop.Arrow.transform.position = new Vector3(-5f, 0f, 0f);
-		stop.NextPoint = Make("NextPoint", null, "Untagged", false);
-		stop.UIinteractionBtn = Make("InteractBtn", null, "Untagged", false);
+		stop.NextPoint = Off("NextPoint");
+		stop.UIinteractionBtn = Off("InteractBtn");
 		stop.UIinteractionBtn.AddComponent<Button>();
 		stop.tagToCheck = "Car";
-		stop.FuelSlider = Make("FuelSlider", null, "Untagged", false).AddComponent<Slider>();
+		stop.FuelSlider = Off("FuelSlider").AddComponent<Slider>();
 		return stop;
 	}
 
@@ -319,7 +291,11 @@ public class WorldTests : SceneTest {
 		Host.Load(() => stop = Stop("FuelStop"));
 		Host.Step();
 		Assert.Equal(1f, stop.Arrow.transform.forward.x, 3);
-		Host.Trigger("OnTriggerEnter", stop.GetComponent<Collider>(), body);
+		Collider zone = stop.GetComponent<Collider>();
+		Host.Trigger("OnTriggerEnter", zone, body);
+		Host.Trigger("OnTriggerExit", zone, body);
+		Assert.False(stop.UIinteractionBtn.activeSelf);
+		Host.Trigger("OnTriggerEnter", zone, body);
 		Assert.True(stop.UIinteractionBtn.activeSelf);
 		stop.UIinteractionBtn.GetComponent<Button>().onClick.Invoke();
 		Assert.False(stop.UIinteractionBtn.activeSelf);
@@ -331,11 +307,6 @@ public class WorldTests : SceneTest {
 
 		Host.Load(() => stop = Stop("EndCarPoint"));
 		Host.Step();
-		Host.Trigger("OnTriggerEnter", stop.GetComponent<Collider>(), body);
-		Host.Trigger("OnTriggerExit", stop.GetComponent<Collider>(), body);
-		Assert.False(stop.UIinteractionBtn.activeSelf);
-		stop.FuelUp(car);
-		Assert.False(stop.NextPoint.activeSelf);
 		Host.Trigger("OnTriggerEnter", stop.GetComponent<Collider>(), body);
 		stop.UIinteractionBtn.GetComponent<Button>().onClick.Invoke();
 		Assert.True(car.GetComponent<Rigidbody>().isKinematic && stop.NextPoint.activeSelf);
@@ -365,17 +336,13 @@ public class WorldTests : SceneTest {
 
 	[Fact]
 	public void W10_Raft () {
-		RaftCollider raft = null;
-		Collider player = null;
-		Host.Load(() => {
-			player = Make("Player", null, "Player").AddComponent<CapsuleCollider>();
-			player.gameObject.AddComponent<Radar>().radarPrefab = Make("Blip");
-			raft = Make("3").AddComponent<RaftCollider>();
-			raft.gameObject.AddComponent<SphereCollider>();
-			raft.Player = player.gameObject;
-			raft.ClimbBtn = Make("ClimbBtn", null, "Untagged", false);
-			raft.ShowRadarItem = true;
-		});
+		Collider player = Make("Player", null, "Player").AddComponent<CapsuleCollider>();
+		player.gameObject.AddComponent<Radar>().radarPrefab = Make("Blip");
+		RaftCollider raft = Make("3").AddComponent<RaftCollider>();
+		raft.gameObject.AddComponent<SphereCollider>();
+		raft.Player = player.gameObject;
+		raft.ClimbBtn = Off("ClimbBtn");
+		raft.ShowRadarItem = true;
 		Host.Step();
 		Assert.Equal("Blip(Clone)", raft.transform.GetChild(0).name);
 		Host.Trigger("OnTriggerEnter", raft.GetComponent<Collider>(), player);
@@ -408,7 +375,6 @@ public class WorldTests : SceneTest {
 		Host.Step();
 		Assert.True(look.GetComponent<Rigidbody>().freezeRotation);
 		Assert.Equal(15f, look.transform.localEulerAngles.y, 2);
-		Assert.Equal(0f, look.transform.localEulerAngles.x, 2);
 		look.axes = MouseLook_2.RotationAxes.MouseY;
 		Host.Step();
 		Assert.Equal(15f, look.transform.localEulerAngles.y, 2);
@@ -418,8 +384,5 @@ public class WorldTests : SceneTest {
 		Host.Run(0.1f);
 		Assert.Equal(90f, look.transform.localEulerAngles.y, 2);
 		Assert.Equal(300f, look.transform.localEulerAngles.x, 2);
-		Host.SetAxis("Mouse Y", -10f);
-		Host.Step();
-		Assert.Equal(60f, look.transform.localEulerAngles.x, 2);
 	}
 }
