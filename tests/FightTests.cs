@@ -289,6 +289,7 @@ public class FightTests : SceneTest {
 		Assert.True(police.GetComponent<Animator>().GetBool("GettingHit"));
 		Host.Run(0.8f);
 		Assert.False(police.GetComponent<Animator>().GetBool("GettingHit"));
+		Assert.Equal(prisoner.transform.position.x, police.GetComponent<NavMeshAgent>().destination.x);
 	}
 
 	[Fact]
