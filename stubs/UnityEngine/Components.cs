@@ -19,12 +19,11 @@ namespace UnityEngine {
 
 	public class Animator : Behaviour {
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public void SetBool (string name, bool value) { bools[name] = value; }
 		public bool GetBool (string name) { bool value; return bools.TryGetValue(name, out value) && value; }
-		public void SetFloat (string name, float value) { floats[name] = value; }
-		public float GetFloat (string name) { float value; return floats.TryGetValue(name, out value) ? value : 0f; }
+		// Float parameters only drive blending, which nothing here reads.
+		public void SetFloat (string name, float value) {}
 	}
 
 	// Legacy animation: the clip last played is the current clip.
