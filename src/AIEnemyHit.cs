@@ -13,11 +13,10 @@ public class AIEnemyHit : MonoBehaviour {
 	/// WeaponHit deal the hit.
 	/// </summary>
 	public void Attack () {
-		if (!CanAttack ()) {
-			return;
+		if (CanAttack ()) {
+			GetComponent<Animator> ().SetBool ("Attack1", true);
+			StartCoroutine (EndAttack ());
 		}
-		GetComponent<Animator> ().SetBool ("Attack1", true);
-		StartCoroutine (EndAttack ());
 	}
 
 	public void AnimalAttack () {
