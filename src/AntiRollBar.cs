@@ -12,8 +12,8 @@ public class AntiRollBar : MonoBehaviour {
 	
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
 		WheelHit hit;
 		// An airborne wheel counts as fully extended (1.0).
 		float travelL=1.0f;

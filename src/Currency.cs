@@ -17,8 +17,8 @@ public class Currency {
 
 	public static void UpdateCoins(int coins,bool deductCoins)
 	{
-		// UpdateCoins uses the in-memory value without reloading first, so call GetCoinAmount
-		// beforehand in a new session.
+		// Reloads first, so a new session adds to the stored balance.
+		ManagePlayerPrefs ();
 		if (deductCoins == false)
 			_Coins += coins;
 		else {

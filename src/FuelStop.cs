@@ -59,8 +59,8 @@ public class FuelStop : MonoBehaviour {
 		if (col.gameObject.CompareTag (tagToCheck)) {
 			isCarInside=true;
 			UIinteractionBtn.SetActive(true);
-			// A listener is added on every entry and never removed, so repeated entries stack
-			// FuelUp calls.
+			// Replaces the listener of an earlier entry or stop, so one press runs FuelUp once.
+			UIinteractionBtn.GetComponent<Button>().onClick.RemoveAllListeners();
 			UIinteractionBtn.GetComponent<Button>().onClick.AddListener(() => FuelUp(col.transform.root.gameObject));		
 		}
 	}
@@ -89,13 +89,13 @@ public class FuelStop : MonoBehaviour {
 			// immediately.
 			if (gameObject.name == "EndCarPoint") {
 				Car.GetComponent<Rigidbody>().isKinematic=true;
-				isDone=false;
+				isDone=true;
 				UIinteractionBtn.SetActive(false);
 				NextPoint.SetActive(true);
 				gameObject.SetActive(false);
 				return;
 			}
-			isDone = false;
+			isDone = true;
 			canFillFuel = true;
 			UIinteractionBtn.SetActive(false);
 			

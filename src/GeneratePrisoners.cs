@@ -504,9 +504,9 @@ public class GeneratePrisoners : MonoBehaviour
         prefab.GetComponent<AIEnemyHit>().enabled = this.canAIEnemyHit;
         print("PATROL "+this.canPatrol);
         prefab.GetComponent<NavAgentMove>().isPatrol = this.canPatrol;
-        // With patrol off, NavAgentMove is disabled, so the prisoner stays put apart from its idle
-        // animation.
-        prefab.GetComponent<NavAgentMove>().enabled = this.canPatrol;
+        // With patrol and movement off, NavAgentMove is disabled, so the prisoner stays put apart
+        // from its idle animation.
+        prefab.GetComponent<NavAgentMove>().enabled = this.canPatrol || this.canNavAgentMove;
         switch (currentGameLevel)
         {
             case GameLevel.Easy:

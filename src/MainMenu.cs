@@ -64,7 +64,7 @@ public class MainMenu : MonoBehaviour
 		LevelButtons = new GameObject[8];
 		Time.timeScale = 1;
 		//default values
-		PlayerPrefs.SetInt ("Sound", 1);
+		PlayerPrefs.SetInt ("Sound", PlayerPrefs.GetInt ("Sound", 1));
 		btnTap = GameObject.Find ("BtnTap").GetComponent<AudioSource> ();
 
 		//sound settings
@@ -230,9 +230,7 @@ public class MainMenu : MonoBehaviour
 	}
 
 	public void MusicBtnPressed () {
-		// If the Music key is missing, no tap plays (default 0), yet the toggle below treats it as
-		// on (default 1) and switches it off.
-		if (PlayerPrefs.GetInt ("Music") == 1) {
+		if (PlayerPrefs.GetInt ("Sound") == 1) {
 			btnTap.Play ();
 		}
 		if (PlayerPrefs.GetInt ("Music", 1) == 1) {

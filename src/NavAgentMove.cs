@@ -91,7 +91,7 @@ public class NavAgentMove : MonoBehaviour {
 				agent.SetDestination(FollowObject.transform.position);
 			}
 			
-			if(Vector3.Distance(FollowObject.transform.position,gameObject.transform.position)<=agent.stoppingDistance){
+			if(FollowObject && Vector3.Distance(FollowObject.transform.position,gameObject.transform.position)<=agent.stoppingDistance){
 				if(FollowObject){
 					transform.LookAt(FollowObject.transform);
 				}

@@ -16,6 +16,10 @@ public class exampleScript : MonoBehaviour, IGSSInAppPurchases {
 		ConsoliAds.onRewardedVideoAdCompletedEvent += onRewardedVideoAdCompleted;
 	}
 
+	void OnDestroy() {
+		ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoAdCompleted;
+	}
+
 	public void purchaseIAppItem()
 	{
 		// Passes this object so the purchase result returns to PurchaseSuccessful or

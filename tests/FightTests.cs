@@ -137,7 +137,7 @@ public class FightTests : SceneTest {
 
 	[Fact]
 	public void F5_EnemyAI () {
-		FightScene scene = Level(1);
+		FightScene scene = Level(2);
 		GameObject prisoner = scene.Prisoners()[0];
 		NavAgentMove move = prisoner.GetComponent<NavAgentMove>();
 		Assert.False(move.enabled);
@@ -200,6 +200,9 @@ public class FightTests : SceneTest {
 		HealthScript health = walker.GetComponent<HealthScript>();
 		health.DecreaseHealth(30f);
 		Assert.Equal(health.MaxHealth, health.currentHealth);
+		move.FollowObject = null;
+		Host.Step();
+		Assert.Equal("walk", walker.GetComponent<Animation>().clip.name);
 	}
 
 	[Fact]

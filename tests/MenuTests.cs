@@ -131,6 +131,9 @@ public class MenuTests : SceneTest {
 		Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
 		Assert.Equal("off", menu.SoundBtn.GetComponent<RawImage>().texture.name);
 		Assert.False(Music().isPlaying);
+		menu = BuildMenu();
+		Assert.Equal("off", menu.SoundBtn.GetComponent<RawImage>().texture.name);
+		Assert.False(Music().isPlaying);
 		menu.SoundBtnPressed();
 		Assert.Equal(1, PlayerPrefs.GetInt("Sound"));
 		Assert.True(Music().isPlaying);

@@ -111,7 +111,7 @@ public class WorldTests : SceneTest {
 
 	[Fact]
 	public void W3_Objectives () {
-		SetCoins(5);
+		PlayerPrefs.SetInt("Coins", 5);
 		PlayerPrefs.SetInt("UnlockedLevel", 5);
 		GameManager gm = World(2);
 		gm.TreeCut();
