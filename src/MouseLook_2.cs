@@ -12,7 +12,7 @@ public class MouseLook_2 : MonoBehaviour
         MouseY
     }
 
-    public MouseLook_2.RotationAxes axes;
+    public RotationAxes axes;
     public float sensitivityX = 15f;
     public float sensitivityY = 15f;
     public float minimumX = -360f;
@@ -23,38 +23,38 @@ public class MouseLook_2 : MonoBehaviour
 
     private void Update()
     {
-        if (this.axes == MouseLook_2.RotationAxes.MouseXAndY)
+        if (axes == RotationAxes.MouseXAndY)
         {
             // Yaw builds on the current angle because it has no limit, while pitch is kept in its
             // own field.
-            float num = base.transform.localEulerAngles.y + Input.GetAxis("Mouse X") * this.sensitivityX;
-            this.rotationY += Input.GetAxis("Mouse Y") * this.sensitivityY;
+            float rotationX = transform.localEulerAngles.y + Input.GetAxis("Mouse X") * sensitivityX;
+            rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
             // Pitch is tracked separately because the value read back from localEulerAngles wraps
             // into 0 to 360, which would break the clamp. With the defaults it stays between -60
             // and 60.
-            this.rotationY = Mathf.Clamp(this.rotationY, this.minimumY, this.maximumY);
+            rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
             // Negated so that moving the mouse up tilts the view up, because a positive x rotation
             // tips it down.
-            base.transform.localEulerAngles = new Vector3(-this.rotationY, num, 0f);
+            transform.localEulerAngles = new Vector3(-rotationY, rotationX, 0f);
         }
-        else if (this.axes == MouseLook_2.RotationAxes.MouseX)
+        else if (axes == RotationAxes.MouseX)
         {
-            base.transform.Rotate(0f, Input.GetAxis("Mouse X") * this.sensitivityX, 0f);
+            transform.Rotate(0f, Input.GetAxis("Mouse X") * sensitivityX, 0f);
         }
         else
         {
-            this.rotationY += Input.GetAxis("Mouse Y") * this.sensitivityY;
-            this.rotationY = Mathf.Clamp(this.rotationY, this.minimumY, this.maximumY);
-            base.transform.localEulerAngles = new Vector3(-this.rotationY, base.transform.localEulerAngles.y, 0f);
+            rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+            rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
+            transform.localEulerAngles = new Vector3(-rotationY, transform.localEulerAngles.y, 0f);
         }
     }
 
     private void Start()
     {
-        if (base.GetComponent<Rigidbody>())
+        if (GetComponent<Rigidbody>())
         {
             // Stops physics from rotating the body against the look input.
-            base.GetComponent<Rigidbody>().freezeRotation = true;
+            GetComponent<Rigidbody>().freezeRotation = true;
         }
     }
 }
