@@ -42,7 +42,7 @@ public class GeneratePrisoners : MonoBehaviour
     public RuntimeAnimatorController easyLevelAnimator;
     private float attackCooldown;
 
-    public static GeneratePrisoners.GameLevel currentGameLevel;
+    public static GameLevel currentGameLevel;
 
     public Text PrisonerCountText;
 
@@ -60,10 +60,10 @@ public class GeneratePrisoners : MonoBehaviour
     private Vector3 positionPrisoners;
     private Quaternion rotationPrisoner;
 
-    private int rnint;
+    private int referenceIndex;
     private int prisonerPosCount;
-    private GameObject[] TempPolice;
-    private GameObject[] prefabCount;
+    private GameObject[] spawnedPolice;
+    private GameObject[] spawnedPrisoners;
 
     private int policeINdex;
     private int count;
@@ -94,7 +94,7 @@ public class GeneratePrisoners : MonoBehaviour
         ReferenceObject = new GameObject[4];
 
         // This replaces the array allocated above. The scene needs at least three objects tagged
-        // PrisonerPosition, because rnint can be 0, 1 or 2.
+        // PrisonerPosition, because referenceIndex can be 0, 1 or 2.
         ReferenceObject = GameObject.FindGameObjectsWithTag("PrisonerPosition");
 
         // Runs before the loop so prisonersCount holds this level's value when the spawns are
@@ -124,7 +124,7 @@ public class GeneratePrisoners : MonoBehaviour
     private void PrisonersPositions()
     {
         // Integer Range excludes the upper bound, so this picks reference point 0, 1 or 2.
-        rnint = UnityEngine.Random.Range(0, 3);
+        referenceIndex = UnityEngine.Random.Range(0, 3);
         if (currentGameLevel == GameLevel.Easy)
         {
             switch (this.levelNumber)
@@ -135,43 +135,43 @@ public class GeneratePrisoners : MonoBehaviour
                     canAIEnemyHit = true;
                     // The float Range runs from x down to x minus 7. For x = 10 the prisoner
                     // appears between 3 and 10 on x, at the reference y and z.
-                    positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[rnint].transform.position.x, this.ReferenceObject[rnint].transform.position.x -7f), this.ReferenceObject[rnint].transform.position.y, this.ReferenceObject[rnint].transform.position.z);
-                    rotationPrisoner = this.ReferenceObject[rnint].transform.rotation;
+                    positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[referenceIndex].transform.position.x, this.ReferenceObject[referenceIndex].transform.position.x -7f), this.ReferenceObject[referenceIndex].transform.position.y, this.ReferenceObject[referenceIndex].transform.position.z);
+                    rotationPrisoner = this.ReferenceObject[referenceIndex].transform.rotation;
                     attackCooldown = 3f;
                     break;
                 case 2:
                     prisonersCount = 3;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[rnint].transform.position.x, this.ReferenceObject[rnint].transform.position.x -7f), this.ReferenceObject[rnint].transform.position.y, this.ReferenceObject[rnint].transform.position.z);
-                    rotationPrisoner = this.ReferenceObject[rnint].transform.rotation;
+                    positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[referenceIndex].transform.position.x, this.ReferenceObject[referenceIndex].transform.position.x -7f), this.ReferenceObject[referenceIndex].transform.position.y, this.ReferenceObject[referenceIndex].transform.position.z);
+                    rotationPrisoner = this.ReferenceObject[referenceIndex].transform.rotation;
                     attackCooldown = 3f;
                     break;
                 case 3:
                     this.prisonersCount = 1;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[rnint].transform.position.x, this.ReferenceObject[rnint].transform.position.x -7f), this.ReferenceObject[rnint].transform.position.y, this.ReferenceObject[rnint].transform.position.z);
-                    rotationPrisoner = this.ReferenceObject[rnint].transform.rotation;
+                    positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[referenceIndex].transform.position.x, this.ReferenceObject[referenceIndex].transform.position.x -7f), this.ReferenceObject[referenceIndex].transform.position.y, this.ReferenceObject[referenceIndex].transform.position.z);
+                    rotationPrisoner = this.ReferenceObject[referenceIndex].transform.rotation;
                     attackCooldown = 2.5f;
                     break;
                 case 4:
                     this.prisonersCount = 5;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[rnint].transform.position.x, this.ReferenceObject[rnint].transform.position.x -7f), this.ReferenceObject[rnint].transform.position.y, this.ReferenceObject[rnint].transform.position.z);
-                    rotationPrisoner = this.ReferenceObject[rnint].transform.rotation;
+                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[referenceIndex].transform.position.x, this.ReferenceObject[referenceIndex].transform.position.x -7f), this.ReferenceObject[referenceIndex].transform.position.y, this.ReferenceObject[referenceIndex].transform.position.z);
+                    rotationPrisoner = this.ReferenceObject[referenceIndex].transform.rotation;
                     attackCooldown = 2.5f;
                     // Range(0, 3) returns 0, 1 or 2, so about two prisoners in three patrol.
-                    this.canPatrol = ((UnityEngine.Random.Range(0, 3) != 0));
+                    this.canPatrol = (UnityEngine.Random.Range(0, 3) != 0);
                     this.hasShield = false;
                     break;
                 case 5:
                     prisonersCount = 2;
                     canNavAgentMove = true;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.rnint].transform.position.x, this.ReferenceObject[this.rnint].transform.position.x -7f), this.ReferenceObject[this.rnint].transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
-                    rotationPrisoner = this.ReferenceObject[rnint].transform.rotation;
+                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.x, this.ReferenceObject[this.referenceIndex].transform.position.x -7f), this.ReferenceObject[this.referenceIndex].transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
+                    rotationPrisoner = this.ReferenceObject[referenceIndex].transform.rotation;
                     this.hasShield = false;
                     attackCooldown = 2.5f;
                     break;
@@ -179,20 +179,20 @@ public class GeneratePrisoners : MonoBehaviour
                     this.prisonersCount = 5;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.rnint].transform.position.x, this.ReferenceObject[this.rnint].transform.position.x - 7f), this.ReferenceObject[this.rnint].transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
-                    rotationPrisoner = this.ReferenceObject[this.rnint].transform.rotation;
+                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.x, this.ReferenceObject[this.referenceIndex].transform.position.x - 7f), this.ReferenceObject[this.referenceIndex].transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
+                    rotationPrisoner = this.ReferenceObject[this.referenceIndex].transform.rotation;
                     this.prisonhasBat = false;
                     this.hasShield = false;
                     // Range(0, 1) returns only 0, so this sets canPatrol to false.
-                    this.canPatrol = ((UnityEngine.Random.Range(0, 1) != 0));
+                    this.canPatrol = (UnityEngine.Random.Range(0, 1) != 0);
                     attackCooldown = 2f;
                     break;
                 case 7:
                     this.prisonersCount = 1;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.rnint].transform.position.x, this.ReferenceObject[this.rnint].transform.position.x - 7f), this.ReferenceObject[this.rnint].transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
-                    rotationPrisoner = this.ReferenceObject[this.rnint].transform.rotation;
+                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.x, this.ReferenceObject[this.referenceIndex].transform.position.x - 7f), this.ReferenceObject[this.referenceIndex].transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
+                    rotationPrisoner = this.ReferenceObject[this.referenceIndex].transform.rotation;
                     this.prisonhasBat = false;
                     this.hasShield = false;
                     attackCooldown = 2.5f;
@@ -201,18 +201,18 @@ public class GeneratePrisoners : MonoBehaviour
                     this.prisonersCount = 5;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.rnint].transform.position.x, this.ReferenceObject[this.rnint].transform.position.x - 7f), this.ReferenceObject[this.rnint].transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
-                    rotationPrisoner = this.ReferenceObject[this.rnint].transform.rotation;
-                    this.canPatrol = ((UnityEngine.Random.Range(0, 1) != 0));
+                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.x, this.ReferenceObject[this.referenceIndex].transform.position.x - 7f), this.ReferenceObject[this.referenceIndex].transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
+                    rotationPrisoner = this.ReferenceObject[this.referenceIndex].transform.rotation;
+                    this.canPatrol = (UnityEngine.Random.Range(0, 1) != 0);
                     attackCooldown = 2f;
                     break;
                 case 9:
                     this.prisonersCount = 5;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.rnint].transform.position.x, this.ReferenceObject[this.rnint].transform.position.x - 7f), this.ReferenceObject[this.rnint].transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
-                    rotationPrisoner = this.ReferenceObject[this.rnint].transform.rotation;
-                    this.canPatrol = ((UnityEngine.Random.Range(0, 1) != 0));
+                    this.positionPrisoners = new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.x, this.ReferenceObject[this.referenceIndex].transform.position.x - 7f), this.ReferenceObject[this.referenceIndex].transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
+                    rotationPrisoner = this.ReferenceObject[this.referenceIndex].transform.rotation;
+                    this.canPatrol = (UnityEngine.Random.Range(0, 1) != 0);
                     attackCooldown = 2f;
                     break;
                 case 10:
@@ -238,7 +238,7 @@ public class GeneratePrisoners : MonoBehaviour
                     canAIEnemyHit = true;
                     // Medium and Hard keep the reference x and z but take the height from the
                     // prisoner prefab, with no x offset.
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     // The hint is shown only on the first two levels of Medium and Hard.
                     GameObject.Find("UIManager").GetComponent<UIManager>().hint.SetActive(true);
                     break;
@@ -246,20 +246,20 @@ public class GeneratePrisoners : MonoBehaviour
                     this.prisonersCount = 1;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     GameObject.Find("UIManager").GetComponent<UIManager>().hint.SetActive(true);
                     break;
                 case 3:
                     this.prisonersCount = 5;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     break;
                 case 4:
                     this.prisonersCount = 8;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.hasShield = false;
                     break;
                 case 5:
@@ -270,7 +270,7 @@ public class GeneratePrisoners : MonoBehaviour
                     // prisoners are paired with them.
                     this.canCreatePolice = true;
                     this.policeCount = 2;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.isPoliceAvail = true;
                     this.hasShield = true;
                     break;
@@ -280,7 +280,7 @@ public class GeneratePrisoners : MonoBehaviour
                     canAIEnemyHit = true;
                     this.canCreatePolice = true;
                     this.policeCount = 4;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.isPoliceAvail = true;
                     this.prisonhasBat = false;
                     this.hasShield = false;
@@ -291,7 +291,7 @@ public class GeneratePrisoners : MonoBehaviour
                     canAIEnemyHit = true;
                     this.canCreatePolice = true;
                     this.policeCount = 6;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.isPoliceAvail = true;
                     this.prisonhasBat = false;
                     this.hasShield = false;
@@ -301,7 +301,7 @@ public class GeneratePrisoners : MonoBehaviour
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
                     this.canCreatePolice = false;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     break;
             }
         }
@@ -313,7 +313,7 @@ public class GeneratePrisoners : MonoBehaviour
                     this.prisonersCount = 1;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.hasShield = true;
                     GameObject.Find("UIManager").GetComponent<UIManager>().hint.SetActive(true);
                     break;
@@ -321,7 +321,7 @@ public class GeneratePrisoners : MonoBehaviour
                     this.prisonersCount = 3;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.hasShield = true;
                     GameObject.Find("UIManager").GetComponent<UIManager>().hint.SetActive(true);
                     break;
@@ -329,14 +329,14 @@ public class GeneratePrisoners : MonoBehaviour
                     this.prisonersCount = 7;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.hasShield = true;
                     break;
                 case 4:
                     this.prisonersCount = 12;
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.hasShield = true;
                     break;
                 case 5:
@@ -345,7 +345,7 @@ public class GeneratePrisoners : MonoBehaviour
                     canAIEnemyHit = true;
                     this.canCreatePolice = true;
                     this.policeCount = 2;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.isPoliceAvail = true;
                     this.hasShield = true;
                     break;
@@ -355,7 +355,7 @@ public class GeneratePrisoners : MonoBehaviour
                     canAIEnemyHit = true;
                     this.canCreatePolice = true;
                     this.policeCount = 8;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.isPoliceAvail = true;
                     this.prisonhasBat = true;
                     this.hasShield = true;
@@ -366,7 +366,7 @@ public class GeneratePrisoners : MonoBehaviour
                     canAIEnemyHit = true;
                     this.canCreatePolice = true;
                     this.policeCount = 10;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.isPoliceAvail = true;
                     this.prisonhasBat = true;
                     this.hasShield = true;
@@ -376,7 +376,7 @@ public class GeneratePrisoners : MonoBehaviour
                     canNavAgentMove = false;
                     canAIEnemyHit = true;
                     this.canCreatePolice = false;
-                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.rnint].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.rnint].transform.position.z);
+                    this.positionPrisoners = new Vector3(this.ReferenceObject[this.referenceIndex].transform.position.x, this.prisoner.transform.position.y, this.ReferenceObject[this.referenceIndex].transform.position.z);
                     this.hasShield = true;
                     break;
             }
@@ -402,24 +402,24 @@ public class GeneratePrisoners : MonoBehaviour
         // Integer overload, so the speed is 2 or 3, never 4.
         float prisonerSpeed = UnityEngine.Random.Range(2,4);
         // A new array is made for each spawn, so it holds only this prisoner at PrefabIndex.
-        prefabCount = new GameObject[prisonersCount];
+        spawnedPrisoners = new GameObject[prisonersCount];
         GameObject prefab = UnityEngine.Object.Instantiate(this.prisoner, this.positionPrisoners, this.rotationPrisoner) as GameObject;
 
         this.Player.GetComponent<Radar>().createRadarObjects(prefab);
-        prefabCount[PrefabIndex] = prefab;
+        spawnedPrisoners[PrefabIndex] = prefab;
 
         // Police are made only by the first spawn to get here; isPoliceCreated is set further
         // down.
         if (!this.isPoliceCreated && this.canCreatePolice)
         {
-            this.TempPolice = new GameObject[this.policeCount];
+            this.spawnedPolice = new GameObject[this.policeCount];
             for (int i = 0; i < this.policeCount; i++)
             {
                 
                     // Police are spread over a 22 by 22 area from the reference point, with x
                     // increasing and z decreasing.
-                    GameObject police = UnityEngine.Object.Instantiate(this.policeMan, new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.rnint].transform.position.x, this.ReferenceObject[this.rnint].transform.position.x + 22f), this.prisoner.transform.position.y, UnityEngine.Random.Range(this.ReferenceObject[this.rnint].transform.position.z, this.ReferenceObject[this.rnint].transform.position.z - 22f)), this.prisoner.transform.rotation) as GameObject;
-                    this.TempPolice[i]=police;
+                    GameObject police = UnityEngine.Object.Instantiate(this.policeMan, new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.x, this.ReferenceObject[this.referenceIndex].transform.position.x + 22f), this.prisoner.transform.position.y, UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.z, this.ReferenceObject[this.referenceIndex].transform.position.z - 22f)), this.prisoner.transform.rotation) as GameObject;
+                    this.spawnedPolice[i]=police;
                     police.SetActive(true);
                     // Turns off the two child objects and the player camera and control scripts,
                     // so the police copy runs without player control.
@@ -438,7 +438,7 @@ public class GeneratePrisoners : MonoBehaviour
         {
 
             print("EQUAL");
-            prefabCount[PrefabIndex].GetComponent<NavAgentMove>().FollowObject = TempPolice[PrefabIndex];
+            spawnedPrisoners[PrefabIndex].GetComponent<NavAgentMove>().FollowObject = spawnedPolice[PrefabIndex];
 
   
         }
@@ -454,12 +454,12 @@ public class GeneratePrisoners : MonoBehaviour
                     if (PrefabIndex % 2 == 0)
                     {
                         
-                        prefabCount[PrefabIndex].GetComponent<NavAgentMove>().FollowObject = TempPolice[0];
+                        spawnedPrisoners[PrefabIndex].GetComponent<NavAgentMove>().FollowObject = spawnedPolice[0];
                     }
                     else
                     {
                        
-                    prefabCount[PrefabIndex].GetComponent<NavAgentMove>().FollowObject = TempPolice[1];
+                    spawnedPrisoners[PrefabIndex].GetComponent<NavAgentMove>().FollowObject = spawnedPolice[1];
                     }
                 }
 
@@ -473,10 +473,10 @@ public class GeneratePrisoners : MonoBehaviour
             {
                 // Only the current slot is filled, so this sets a target for the new prisoner
                 // alone.
-                foreach (GameObject item in prefabCount)
+                foreach (GameObject item in spawnedPrisoners)
                 {
                     if(item != null)
-                        item.GetComponent<NavAgentMove>().FollowObject = TempPolice[0];
+                        item.GetComponent<NavAgentMove>().FollowObject = spawnedPolice[0];
                 }
                 
             }
