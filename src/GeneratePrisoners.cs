@@ -403,7 +403,7 @@ public class GeneratePrisoners : MonoBehaviour
         float prisonerSpeed = UnityEngine.Random.Range(2,4);
         // A new array is made for each spawn, so it holds only this prisoner at PrefabIndex.
         spawnedPrisoners = new GameObject[prisonersCount];
-        GameObject prefab = UnityEngine.Object.Instantiate(this.prisoner, this.positionPrisoners, this.rotationPrisoner) as GameObject;
+        GameObject prefab = Instantiate(this.prisoner, this.positionPrisoners, this.rotationPrisoner) as GameObject;
 
         this.Player.GetComponent<Radar>().createRadarObjects(prefab);
         spawnedPrisoners[PrefabIndex] = prefab;
@@ -418,7 +418,7 @@ public class GeneratePrisoners : MonoBehaviour
                 
                     // Police are spread over a 22 by 22 area from the reference point, with x
                     // increasing and z decreasing.
-                    GameObject police = UnityEngine.Object.Instantiate(this.policeMan, new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.x, this.ReferenceObject[this.referenceIndex].transform.position.x + 22f), this.prisoner.transform.position.y, UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.z, this.ReferenceObject[this.referenceIndex].transform.position.z - 22f)), this.prisoner.transform.rotation) as GameObject;
+                    GameObject police = Instantiate(this.policeMan, new Vector3(UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.x, this.ReferenceObject[this.referenceIndex].transform.position.x + 22f), this.prisoner.transform.position.y, UnityEngine.Random.Range(this.ReferenceObject[this.referenceIndex].transform.position.z, this.ReferenceObject[this.referenceIndex].transform.position.z - 22f)), this.prisoner.transform.rotation) as GameObject;
                     this.spawnedPolice[i]=police;
                     police.SetActive(true);
                     // Turns off the two child objects and the player camera and control scripts,
@@ -495,7 +495,7 @@ public class GeneratePrisoners : MonoBehaviour
         {
 
             Gangster.SetActive(true);
-            Gangster.GetComponent<UnityEngine.NavMeshAgent>().speed = 6f;
+            Gangster.GetComponent<NavMeshAgent>().speed = 6f;
 
         }
 
@@ -528,7 +528,7 @@ public class GeneratePrisoners : MonoBehaviour
                 this.Gangster.GetComponent<AIEnemyHit>().attackCoolDown = 3f;
                 break;
         }
-        prefab.GetComponent<UnityEngine.NavMeshAgent>().speed = prisonerSpeed;
+        prefab.GetComponent<NavMeshAgent>().speed = prisonerSpeed;
         if (this.prisonhasBat)
         {
             prefab.GetComponent<ActiveWeapon>().ChangeEnemyWeaponState();

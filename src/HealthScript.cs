@@ -268,7 +268,7 @@ public void DecreaseHealth (float value) {
 			Time.timeScale = 0.3f;
 
 			Camera.main.gameObject.SetActive (false);
-			GameObject.Find ("Player").gameObject.transform.FindChild ("EndCam").gameObject.SetActive (true);
+			GameObject.Find ("Player").transform.FindChild ("EndCam").gameObject.SetActive (true);
 		}
 		int delayTime = 3;
 		

@@ -30,11 +30,11 @@ public class LevelSelection : MonoBehaviour
 	/// Static copy of CoinsText so static code can reach the label; it holds whichever instance ran
 	/// Awake last.
 	/// </summary>
-	private static Text CoinSS=null;
+	private static Text StaticCoinsText=null;
 
 	void Awake()
 	{
-		CoinSS = CoinsText;
+		StaticCoinsText = CoinsText;
 	}
 
 	// Use this for initialization

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class NavAgentMove : MonoBehaviour {
-	private UnityEngine.NavMeshAgent agent;
+	private NavMeshAgent agent;
 	public GameObject FollowObject;
 	public bool police;
 	private Animator anim;
@@ -14,7 +14,7 @@ public class NavAgentMove : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		agent = GetComponent<UnityEngine.NavMeshAgent> ();
+		agent = GetComponent<NavMeshAgent> ();
 		anim = GetComponent<Animator> ();
 		AIEnemH = GetComponent<AIEnemyHit> ();
 		if (isPatrol) {
