@@ -17,7 +17,7 @@ public class LogoAnim : MonoBehaviour
     void Awake()
     {
 
-        if (LogoAnim.OnAnimDone)
+        if (OnAnimDone)
         {
             print("After");
             ConsoliAds.Instance.ShowBanner(9);
@@ -37,7 +37,7 @@ public class LogoAnim : MonoBehaviour
         print("AnimEnd");
         ConsoliAds.Instance.ShowBanner(9);
         ConsoliAds.Instance.ShowInterstitial(0);
-        LogoAnim.OnAnimDone = true;
+        OnAnimDone = true;
         SoundObj.SetActive(true);
         gameObject.transform.parent.gameObject.SetActive(false);
     }
