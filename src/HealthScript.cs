@@ -255,8 +255,10 @@ public void DecreaseHealth (float value) {
 			anim.SetBool("PersonDead",true);
 
 		}else if (!GetComponent<NavAgentMove> ().isAnimal) {
+			GetComponent<NavAgentMove> ().enabled=false;
 			anim.SetBool("PersonDead",true);
 		} else {
+			GetComponent<NavAgentMove> ().enabled=false;
 			gameObject.GetComponent<AIEnemyHit>().enabled=false;
 			GetComponent<Animation>().Play("Dead");
 		}

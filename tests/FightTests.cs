@@ -98,6 +98,9 @@ public class FightTests : SceneTest {
 		Hit(Part(scene.Player, "Bat"), prisoner);
 		Assert.True(health.isDead && prisoner.GetComponent<Animator>().GetBool("PersonDead"));
 		Assert.False(Body(prisoner).enabled);
+		prisoner.transform.position = scene.Player.transform.position + new Vector3(1f, 0f, 0f);
+		Host.Step();
+		Assert.False(prisoner.GetComponent<Animator>().GetBool("Attack1"));
 		Host.Run(2.9f);
 		Assert.Equal("0 / 1", scene.Counter.text);
 		Host.Run(0.2f);
